@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Four unsigned 32-bit fields, laid out in order A, B, C, D.
+/// </summary>
+internal struct ABCDStruct
+{
+	public uint A;
+	public uint B;
+	public uint C;
+	public uint D;
+};

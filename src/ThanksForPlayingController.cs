@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ThanksForPlayingController : BaseInGame
+{
+	public void OnPressMenu() {
+		MainMenuController.nextMainMenuState = MainMenuController.MainMenuState.MENU;
+		// The loading scene reads NextScene, so it has to be set before the load.
+		LoadingController.NextScene = "SceneMainMenu";
+		Application.LoadLevel("SceneLoading");
+	}
+}
