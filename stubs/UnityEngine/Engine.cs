@@ -28,6 +28,9 @@ namespace UnityEngine
 		}
 
 		internal static List<GameObject> objects = new List<GameObject>();
+		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		internal static List<Rigidbody> bodies = new List<Rigidbody>();
+		internal static List<Renderer> renderers = new List<Renderer>();
 		internal static List<Object> destroyQueue = new List<Object>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
@@ -107,8 +110,30 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void Register(Component c)
+		{
+			if(c is MonoBehaviour)
+				behaviours.Add((MonoBehaviour)c);
+			else if(c is Rigidbody)
+				bodies.Add((Rigidbody)c);
+			else if(c is Renderer)
+				renderers.Add((Renderer)c);
+		}
+
+		static void Unregister(Component c)
+		{
+			c.destroyed = true;
+			if(c is MonoBehaviour)
+				behaviours.Remove((MonoBehaviour)c);
+			else if(c is Rigidbody)
+				bodies.Remove((Rigidbody)c);
+			else if(c is Renderer)
+				renderers.Remove((Renderer)c);
+		}
+
 		internal static void Added(Component c)
 		{
+			Register(c);
 			if(!building && c is MonoBehaviour && c.gameObject.activeInHierarchy)
 				Wake1((MonoBehaviour)c);
 		}
@@ -270,17 +295,9 @@ namespace UnityEngine
 
 		static IEnumerable<MonoBehaviour> Running()
 		{
-			foreach(GameObject go in objects.ToArray())
-			{
-				if(!go.activeInHierarchy)
-					continue;
-				foreach(Component c in go.components.ToArray())
-				{
-					MonoBehaviour b = c as MonoBehaviour;
-					if(b != null && !b.destroyed && b.isEnabled && b.awoken && go.activeInHierarchy)
-						yield return b;
-				}
-			}
+			foreach(MonoBehaviour b in behaviours.ToArray())
+				if(!b.destroyed && b.isEnabled && b.awoken && b.gameObject.activeInHierarchy)
+					yield return b;
 		}
 
 		internal static void Step()
@@ -290,12 +307,9 @@ namespace UnityEngine
 			levelTime += dt;
 			realTime += frameStep;
 
-			foreach(GameObject go in objects.ToArray())
-			{
-				Rigidbody body = go.GetComponent<Rigidbody>();
-				if(body != null && go.activeInHierarchy)
-					go.transform.position = go.transform.position + body.velocity * dt;
-			}
+			foreach(Rigidbody body in bodies.ToArray())
+				if(body.gameObject.activeInHierarchy && body.velocity != Vector3.zero)
+					body.transform.position = body.transform.position + body.velocity * dt;
 
 			foreach(MonoBehaviour b in Running())
 			{
@@ -316,14 +330,11 @@ namespace UnityEngine
 				if(b.started)
 					Call(b, "LateUpdate");
 
-			foreach(GameObject go in objects.ToArray())
-			{
-				Renderer r = go.GetComponent<Renderer>();
-				if(r != null && r.isVisible)
-					foreach(Component c in go.components.ToArray())
+			foreach(Renderer r in renderers.ToArray())
+				if(!r.destroyed && r.isVisible)
+					foreach(Component c in r.gameObject.components.ToArray())
 						if(c is MonoBehaviour && ((MonoBehaviour)c).isEnabled)
 							Call((MonoBehaviour)c, "OnWillRenderObject");
-			}
 
 			DestroyQueued();
 			RunLoads();
@@ -439,7 +450,7 @@ namespace UnityEngine
 					MonoBehaviour b = c as MonoBehaviour;
 					if(b != null && b.awoken && b.isEnabled && c.gameObject.activeInHierarchy)
 						Call(b, "OnDisable");
-					c.destroyed = true;
+					Unregister(c);
 					c.gameObject.components.Remove(c);
 				}
 			}
@@ -453,7 +464,7 @@ namespace UnityEngine
 				MonoBehaviour b = c as MonoBehaviour;
 				if(wasActive && b != null && b.awoken && b.isEnabled && !b.destroyed)
 					Call(b, "OnDisable");
-				c.destroyed = true;
+				Unregister(c);
 			}
 			go.destroyed = true;
 			objects.Remove(go);
@@ -547,6 +558,7 @@ namespace UnityEngine
 				Component d = (Component)Activator.CreateInstance(c.GetType());
 				d.gameObject = dst;
 				dst.components.Add(d);
+				Register(d);
 				map[c] = d;
 			}
 			foreach(Transform child in t.children)
@@ -635,6 +647,25 @@ namespace UnityEngine
 				t = t.parentTransform;
 			}
 			return !path.StartsWith("/") || t == null;
+		}
+
+		/// <summary>An empty world: no objects, no pending calls, time and preferences reset.</summary>
+		internal static void Reset()
+		{
+			foreach(GameObject go in objects.ToArray())
+				DestroyTree(go, false);
+			objects.Clear();
+			behaviours.Clear();
+			bodies.Clear();
+			renderers.Clear();
+			destroyQueue.Clear();
+			invokes.Clear();
+			coroutines.Clear();
+			loads.Clear();
+			time = realTime = levelTime = 0;
+			Time.timeScale = 1;
+			quit = false;
+			PlayerPrefs.Reset(null);
 		}
 
 		internal static void Quit()

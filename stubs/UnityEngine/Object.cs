@@ -94,6 +94,7 @@ namespace UnityEngine
 			transform = new Transform();
 			transform.gameObject = this;
 			components.Add(transform);
+			Engine.Register(transform);
 			Engine.objects.Add(this);
 		}
 
