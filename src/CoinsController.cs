@@ -33,4 +33,14 @@ public class CoinsController : MonoBehaviour
 
 	public void AddNormalCoins(int pAmount) {
 	}
+	
+	public void AddPremiumCoins(int pAmount) {
+	}
+	
+	public bool RemoveCoins(int pAmount, Currency pCurrency) {
+		return false;
+	}
+	
+	public void Save() {
+	}
 }

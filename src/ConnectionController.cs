@@ -52,4 +52,7 @@ public class ConnectionController : MonoBehaviour
 
 	public void ReloadLevels() {
 	}
+	
+	public void SaveScores() {
+	}
 }

@@ -35,4 +35,7 @@ public class LevelController : MonoBehaviour
 	public int GetCurrentLevel() {
 		return 0;
 	}
+	
+	public void Save() {
+	}
 }

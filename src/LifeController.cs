@@ -38,4 +38,7 @@ public class LifeController : MonoBehaviour
 
 	public void RemoveLife(int pAmount) {
 	}
+	
+	public void AddLifes(int pAmount) {
+	}
 }

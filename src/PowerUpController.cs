@@ -28,4 +28,7 @@ public class PowerUpController : MonoBehaviour
 
 	public void Init() {
 	}
+	
+	public void Save() {
+	}
 }
