@@ -22,6 +22,7 @@ static class Program
 		}
 		PlayerPrefs.Reset(prefs);
 		Scenes.Register();
+		GameServer.Start((Resources.Load("Configuration/Configuration", typeof(GameObject)) as GameObject).GetComponent<Configuration>().getString("SERVER_URL"));
 		Session session = new Session(Console.Out);
 		session.Start();
 		string line;

@@ -60,6 +60,19 @@ public class LevelOnMap : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Puts the player's own marker on this level, beside the friends.
+	/// </summary>
+	public void AddSelf()
+	{
+		GameObject go = Instantiate(selfOnMapPrefab) as GameObject;
+		selfOnMap = go.GetComponent<SelfOnMapPrefab>();
+		go.transform.parent = transform;
+		go.transform.localScale = Vector3.one;
+		go.transform.localPosition = new Vector3(friendPos.localPosition.x + mapDist, friendPos.localPosition.y, -15);
+		selfOnMap.SetInfos();
+	}
+
+	/// <summary>
 	/// Moves the first friend to the back and lays all of them out again in the same diagonal, so
 	/// the front marker changes every flipTime seconds.
 	/// </summary>

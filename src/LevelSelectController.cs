@@ -206,5 +206,10 @@ public class LevelSelectController : BaseMenu
                 arrLevels[currentLevel].AddFriend(playerInfo);
             }
         }
+
+        if(FacebookController.instance.myInfo != null)
+        {
+            arrLevels[LevelController.instance.GetCurrentLevel()].AddSelf();
+        }
     }
 }

@@ -56,6 +56,7 @@ public static class GoogleIAB
 
 	public static void queryInventory(string[] skus)
 	{
+		Debug.Log("[Billing] query " + string.Join(", ", skus));
 		GoogleIABManager.InventorySucceeded(owned.FindAll(p => Array.IndexOf(skus, p.productId) >= 0), new List<GoogleSkuInfo>());
 	}
 
