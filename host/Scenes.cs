@@ -170,6 +170,7 @@ static class Scenes
 		Checkbox(m.optionsController.btnEnglish, options, "OnClickEnglish");
 		Checkbox(m.optionsController.btnPortuguese, options, "OnClickPortuguese");
 		Checkbox(m.optionsController.btnSpanish, options, "OnClickSpanish");
+		m.optionsController.btnEnglish.radioButtonRoot = m.optionsController.btnPortuguese.radioButtonRoot = m.optionsController.btnSpanish.radioButtonRoot = options.transform;
 		m.optionsController.sliderMusic.eventReceiver = m.optionsController.sliderSound.eventReceiver = options;
 		m.optionsController.sliderMusic.functionName = "OnMusicChange";
 		m.optionsController.sliderSound.functionName = "OnSoundChange";

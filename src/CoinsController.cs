@@ -29,18 +29,45 @@ public class CoinsController : MonoBehaviour
 	public int premiumCoins;
 
 	public void Init() {
+		normalCoins = PlayerPrefs.GetInt("NormalCoins");
+		premiumCoins = PlayerPrefs.GetInt("PremiumCoins");
 	}
 
 	public void AddNormalCoins(int pAmount) {
+		normalCoins += pAmount;
+		Save();
 	}
 	
 	public void AddPremiumCoins(int pAmount) {
+		premiumCoins += pAmount;
+		Save();
 	}
 	
+	/// <summary>
+	/// Takes a price in the currency; with too few coins nothing is taken and it answers false.
+	/// </summary>
 	public bool RemoveCoins(int pAmount, Currency pCurrency) {
-		return false;
+		if(pCurrency == Currency.NormalCoins) {
+			if(normalCoins < pAmount)
+				return false;
+			normalCoins -= pAmount;
+		}
+		else {
+			if(premiumCoins < pAmount)
+				return false;
+			premiumCoins -= pAmount;
+		}
+		Save();
+		return true;
 	}
 	
+	/// <summary>
+	/// Saves the balances and shows them on the money bar when a menu is up.
+	/// </summary>
 	public void Save() {
+		PlayerPrefs.SetInt("NormalCoins", normalCoins);
+		PlayerPrefs.SetInt("PremiumCoins", premiumCoins);
+		if(mainMenuController != null)
+			mainMenuController.moneyController.UpdateInfos();
 	}
 }

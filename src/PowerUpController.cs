@@ -23,12 +23,22 @@ public class PowerUpController : MonoBehaviour
 		DontDestroyOnLoad(this.gameObject);
 	}
 	
-	public int puShield, puSlow, puMagnetic;
+	// Each change is saved, so a charge the HUD spends in a level stays spent.
+	private int iShield, iSlow, iMagnetic;
+	public int puShield { get { return iShield; } set { iShield = value; Save(); } }
+	public int puSlow { get { return iSlow; } set { iSlow = value; Save(); } }
+	public int puMagnetic { get { return iMagnetic; } set { iMagnetic = value; Save(); } }
 	public bool bShield, bSlowDown, bMagnetic;
 
 	public void Init() {
+		iShield = PlayerPrefs.GetInt("PowerUpShield");
+		iSlow = PlayerPrefs.GetInt("PowerUpSlow");
+		iMagnetic = PlayerPrefs.GetInt("PowerUpMagnetic");
 	}
 	
 	public void Save() {
+		PlayerPrefs.SetInt("PowerUpShield", iShield);
+		PlayerPrefs.SetInt("PowerUpSlow", iSlow);
+		PlayerPrefs.SetInt("PowerUpMagnetic", iMagnetic);
 	}
 }

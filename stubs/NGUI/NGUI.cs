@@ -67,6 +67,8 @@ public class UICheckbox : MonoBehaviour
 {
 	public GameObject eventReceiver;
 	public string functionName;
+	// Checkboxes sharing a root are one radio group: ticking one unticks the others.
+	public Transform radioButtonRoot;
 	bool value;
 
 	public bool isChecked
@@ -77,6 +79,10 @@ public class UICheckbox : MonoBehaviour
 			if(this.value == value)
 				return;
 			this.value = value;
+			if(value && radioButtonRoot != null)
+				foreach(UICheckbox other in radioButtonRoot.GetComponentsInChildren<UICheckbox>())
+					if(other != this && other.radioButtonRoot == radioButtonRoot)
+						other.isChecked = false;
 			if(eventReceiver != null && !string.IsNullOrEmpty(functionName))
 				eventReceiver.SendMessage(functionName, value);
 		}
