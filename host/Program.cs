@@ -237,7 +237,7 @@ class Session
 		if(c is Behaviour && !((Behaviour)c).enabled)
 			line.Append(" [").Append(c.GetType().Name).Append(" disabled]");
 		if(c is UILabel)
-			line.Append(" text=\"").Append(((UILabel)c).text).Append('"');
+			line.Append(" text=\"").Append(((UILabel)c).text).Append('"').Append(((UILabel)c).lineWidth != 0 ? " width=" + ((UILabel)c).lineWidth : string.Empty);
 		else if(c is UISprite)
 		{
 			UISprite s = (UISprite)c;

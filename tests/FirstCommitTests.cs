@@ -18,9 +18,12 @@ public class FirstCommitTests
 	}
 
 	[Fact]
-	public void ProbeHost()
+	public void PowerUpsAreFoundByTheirNumberNotTheirPlace()
 	{
-		string output = Play.Run("wait 1", "show Menu");
-		Assert.Contains("Menu <MenuController>", Play.After(output, "show Menu"));
+		World.Fresh();
+		Globals.UpdateLocalization();
+		Assert.Equal("live_pack_10", Globals.GetPowerUpByIntID(9).id);
+		Assert.Equal("powerup_magnetic_1", Globals.GetPowerUpByIntID(2).id);
+		Assert.Null(Globals.GetPowerUpByIntID(10));
 	}
 }
