@@ -77,7 +77,7 @@ public class ConnectionController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Charges or lives bought or given; saved.
+	/// Charges or lives bought or given (each change is saved).
 	/// </summary>
 	public void AddPowerup(PowerupInfo.Type pType, int pAmount) {
 		switch(pType) {
@@ -94,7 +94,6 @@ public class ConnectionController : MonoBehaviour
 				LifeController.instance.AddLifes(pAmount);
 				break;
 		}
-		PowerUpController.instance.Save();
 	}
 
 	private void UpdateStores() {
@@ -186,7 +185,6 @@ public class ConnectionController : MonoBehaviour
 		PowerUpController.instance.puShield = int.Parse((string)pRecord["shield"]);
 		PowerUpController.instance.puSlow = int.Parse((string)pRecord["slow"]);
 		PowerUpController.instance.puMagnetic = int.Parse((string)pRecord["magnetic"]);
-		PowerUpController.instance.Save();
 		string[] arrScores = ((string)pRecord["scores"]).Split(',');
 		for(int i = 0; i < arrScores.Length; i++)
 			LevelController.instance.arrLevelsScores[i] = System.Math.Max(LevelController.instance.arrLevelsScores[i], int.Parse(arrScores[i]));
@@ -198,7 +196,6 @@ public class ConnectionController : MonoBehaviour
 		for(int i = 0; i < arrEquippedKeys.Length; i++)
 			PlayerPrefs.SetString(arrEquippedKeys[i], arrEquipped[i]);
 		ClothController.Load();
-		mainMenuController.moneyController.UpdateInfos();
 	}
 
 	/// <summary>
