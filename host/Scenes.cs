@@ -256,6 +256,7 @@ static class Scenes
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 		game.playerCamera = camera.AddComponent<FollowCam2D>();
+		new GameObject("FPS").AddComponent<FPS>();
 
 		InterfaceController ui = new GameObject("Interface").AddComponent<InterfaceController>();
 		ui.hudController = Wire(Add<HudController>(ui.gameObject, "HUD"));
