@@ -10,7 +10,7 @@ public class FollowCam2D : MonoBehaviour
 	private const float SHAKE_TIME = 0.5f;
 
 	public GameObject target;
-	public Vector3 offset = new Vector3(4, 2, -10);
+	public Vector3 vOffset = new Vector3(4, 2, -10);
 
 	// 1 leads forward, -1 backwards; it swings over in half a second.
 	private float fSide = 1;
@@ -39,6 +39,6 @@ public class FollowCam2D : MonoBehaviour
 		fSide = Mathf.MoveTowards(fSide, bBackwards ? -1 : 1, Time.deltaTime * 4);
 		fShakeTime = Mathf.Max(fShakeTime - Time.deltaTime, 0);
 		Vector3 vJolt = Vector3.Scale(vShake, new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f))) * (fShakeTime / SHAKE_TIME);
-		transform.position = target.transform.position + new Vector3(offset.x * fSide, offset.y, offset.z) + vJolt;
+		transform.position = target.transform.position + new Vector3(vOffset.x * fSide, vOffset.y, vOffset.z) + vJolt;
 	}
 }
