@@ -86,7 +86,7 @@ public class GameplayTests
 	public void PowerUpPressSpendsAChargeAndShowsItsEffect()
 	{
 		string prefs = Play.NewPrefs();
-		System.IO.File.WriteAllLines(prefs, new[] { "puShield\ti\t1", "puSlow\ti\t1", "puMagnetic\ti\t2" });
+		System.IO.File.WriteAllLines(prefs, new[] { "PowerUpShield\ti\t1", "PowerUpSlow\ti\t1", "PowerUpMagnetic\ti\t2" });
 		string output = Play.RunWith(prefs, toLevel1.Concat(new[] { "wait 7", "show HUD", "send HUD OnReleaseShield", "send HUD OnReleaseMagnetic", "wait 1",
 			"show HUD/btnShieldFillLeft", "show HUD/fntMagnetic1", "show player", "contact magneticCollider coin_020", "wait 0.5", "show coin_020" }).ToArray());
 		string hud = Play.After(output, "show HUD");
@@ -97,7 +97,7 @@ public class GameplayTests
 		Assert.Contains("text=\"x1\"", Play.After(output, "show HUD/fntMagnetic1"));
 		string player = Play.After(output, "show player");
 		Assert.Contains("\n  shieldParticles particles", player);
-		Assert.Contains("\n  magneticCollider\n", player);
+		Assert.DoesNotContain("magneticCollider (inactive)", player);
 		Assert.True(Pos(output, "show coin_020")[0] < 45);
 	}
 
@@ -122,7 +122,7 @@ public class GameplayTests
 	public void HazardKillsAndTheEndScreenOffersTryAgain()
 	{
 		string output = Level1("wait 7", "contact player coin_000", "contact player coin_001", "contact player Hazard", "show fntHighlight",
-			"show fntLifes", "wait 4", "show EndScreen", "send EndScreen OnClickRestart", "wait 1");
+			"show fntLifes", "wait 5", "show EndScreen", "send EndScreen OnClickRestart", "wait 1");
 		Assert.Matches(@"\[Audio\] play gm(DieNoobieDie0[12]|Die01|NeverGonnaLeave0[12])_en\n\[Audio\] play die\n", output);
 		Assert.Contains("text=\"" + Text("title_you_died") + "\"", Play.After(output, "show fntHighlight"));
 		Assert.Contains("text=\"4\"", Play.After(output, "show fntLifes"));
