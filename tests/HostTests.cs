@@ -8,12 +8,13 @@ public class HostTests
 	[Fact]
 	public void StartUpGoesThroughTheLoaderAndLoadingScenesToTheMainMenu()
 	{
-		string output = Play.Run("wait 1", "show Menu", "show Money", "show Version");
+		string output = Play.Run("wait 1", "show Menu", "show Money", "show Version", "show Runner");
 		Assert.Matches("load ScenePlayPhone(.|\n)*load SceneLoading(.|\n)*load SceneMainMenu(.|\n)*add SceneStageLava", output);
 		Assert.Contains("[Audio] play ambience", output);
 		Assert.StartsWith("> show Menu\nMenu <MenuController>", Play.After(output, "show Menu"));
 		Assert.Contains("Money (inactive)", Play.After(output, "show Money"));
 		Assert.Contains("text=\"v0.99.04\"", Play.After(output, "show Version"));
+		Assert.Contains("  000_upper\n", Play.After(output, "show Runner"));
 	}
 
 	[Fact]
