@@ -44,6 +44,9 @@ public class ConnectionController : MonoBehaviour
 		SaveRecord(strAction, PlayerForm(), InAppController.instance.RetriveAndroidPurchases);
 	}
 
+	/// <summary>
+	/// Loading saves the local data first, so the record answers with it and with the owned clothes.
+	/// </summary>
 	public void LoadCloth() {
 		SaveRecord("save", PlayerForm(), delegate {
 			mainMenuController.menuController.Hide();
@@ -117,11 +120,15 @@ public class ConnectionController : MonoBehaviour
 	}
 
 	public void SaveEquippedCloth() {
-		string[] arrEquipped = { ClothController.equippedHead, ClothController.equippedBack, ClothController.equippedUpper, ClothController.equippedHands, ClothController.equippedLower, ClothController.equippedFoot };
+		string[] arrEquipped = EquippedIDs();
 		for(int i = 0; i < arrEquippedKeys.Length; i++)
 			PlayerPrefs.SetString(arrEquippedKeys[i], arrEquipped[i] ?? string.Empty);
 		if(FacebookController.instance.myInfo != null)
 			SaveRecord("save", PlayerForm(), null);
+	}
+
+	private string[] EquippedIDs() {
+		return new string[] { ClothController.equippedHead, ClothController.equippedBack, ClothController.equippedUpper, ClothController.equippedHands, ClothController.equippedLower, ClothController.equippedFoot };
 	}
 
 	public void LoadPlayersLevels() {
@@ -163,7 +170,7 @@ public class ConnectionController : MonoBehaviour
 		form.AddField("magnetic", PowerUpController.instance.puMagnetic);
 		form.AddField("scores", string.Join(",", System.Array.ConvertAll(LevelController.instance.arrLevelsScores, s => s.ToString())));
 		form.AddField("owned", string.Join(",", Globals.arrCloth.FindAll(c => c.owned).ConvertAll(c => c.id).ToArray()));
-		form.AddField("equipped", string.Join(",", System.Array.ConvertAll(arrEquippedKeys, k => PlayerPrefs.GetString(k))));
+		form.AddField("equipped", string.Join(",", EquippedIDs()));
 		return form;
 	}
 

@@ -109,13 +109,15 @@ public class ServerTests
 			"send Store OnClickItens", "wait 2", "send rowGearset(Clone)#3 OnClickBuyNormalCoin", "send ConfirmPurchase OnClickYes", "wait 1",
 			"show rowGearset(Clone)#3", "send StoreItem OnClickClose", "wait 2", "send Store OnClickClose", "wait 2",
 			"send Menu OnClickConfig", "wait 1", "tick Options/btnSpanish", "send Options OnClickOk", "wait 1",
-			"send Menu OnClickInventory", "wait 2", "show Inventory/list");
+			"send Menu OnClickInventory", "wait 2", "show Inventory/list", "show Inventory/Character/000_upper");
 		string row = Play.After(output, "show rowGearset(Clone)#3");
 		Assert.Contains("sprite=sprGuitarHand", row);
 		Assert.Contains("btnBuyCoin (inactive)", row);
 		Assert.Contains("  goOwned\n", row);
 		Assert.Contains("[Server] save 100001", Play.After(output, "send Menu OnClickInventory"));
 		Assert.Contains("sprIcon sprite=sprGuitarHand", Play.After(output, "show Inventory/list"));
+		// The record made at login keeps the default clothes on.
+		Assert.DoesNotContain("inactive", Play.After(output, "show Inventory/Character/000_upper"));
 	}
 
 	[Fact]
@@ -175,6 +177,27 @@ public class ServerTests
 		// Back in the menu after the level, the player is saved to the record and purchases queried again.
 		InOrder(Play.After(output, "wait 4"), "[Server] save 100001", "[Billing] query");
 		Assert.Equal(1, Play.After(output, "send Money OnClickBuy25Coins").Split("PurchaseFailedEvent").Length - 1);
+	}
+
+	[Fact]
+	public void AWonLevelReachesTheRecordAndTheEndScreenRanksThePlayerAmongTheFriends()
+	{
+		List<string> commands = new List<string> { "wait 2", Login, "wait 1", ToMap, "wait 2", "send LevelSelect OnSelectLevel level_000/button", "wait 1",
+			"send PreLevel OnClickPlay", "wait 7" };
+		for(int i = 0; i < 99; i++)
+			commands.Add("contact player coin_" + i.ToString("000"));
+		commands.AddRange(new[] { "contact player LevelEnd", "wait 3", "show EndScreen", "send EndScreen OnClickShare", "send EndScreen OnClickEnd", "wait 4",
+			"show level_000", "show level_001" });
+		string output = Play.Run(commands.ToArray());
+		Assert.Contains("[Server] save 100001", Play.After(output, "contact player LevelEnd"));
+		string end = Play.After(output, "show EndScreen");
+		Assert.Contains("top1Name text=\"Carlos Souza\"", end);
+		Assert.Contains("top2Name text=\"Alex Moreira\"", end);
+		Assert.Contains("top2Points text=\"99\"", end);
+		Assert.Contains("rank2Rank text=\"#2\"", end);
+		Assert.Contains("[Facebook] feed: Level 1 completed! - Alex Moreira got 99 rings on level 1.", Play.After(output, "send EndScreen OnClickShare"));
+		Assert.DoesNotContain("SelfOnMap", Play.After(output, "show level_000"));
+		Assert.Contains("SelfOnMap(Clone)", Play.After(output, "show level_001"));
 	}
 
 	// ---- rules ----
