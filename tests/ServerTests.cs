@@ -214,8 +214,19 @@ public class ServerTests
 		Assert.Equal(new[] { "b", "c" }, facebook.arrFriendsToAsk.ConvertAll(f => f.id));
 	}
 
+	/// <summary>The menu in this process, with a player logged in and registered.</summary>
+	static void LogIn()
+	{
+		Scenes.Register();
+		Engine.LoadNow("SceneMainMenu", false);
+		World.Frames(5);
+		FacebookController.instance.myInfo = new PlayerInfo { id = "200001", name = "Test", email = "test@example.com" };
+		ConnectionController.instance.RegisterPlayer();
+		World.Frames(2);
+	}
+
 	[Fact]
-	public void APurchaseNeedsEnoughCoinsAndAPaidOneIsCreditedOnce()
+	public void APurchaseNeedsEnoughCoinsAndAPaidOneIsCreditedOnceAndKeptInTheRecord()
 	{
 		World.Fresh();
 		Scenes.Register();
@@ -225,11 +236,7 @@ public class ServerTests
 		GoogleIABManager.purchaseSucceededEvent += keep;
 		try
 		{
-			Engine.LoadNow("SceneMainMenu", false);
-			World.Frames(5);
-			FacebookController.instance.myInfo = new PlayerInfo { id = "200001", name = "Test", email = "test@example.com" };
-			ConnectionController.instance.RegisterPlayer();
-			World.Frames(2);
+			LogIn();
 			CoinsController.instance.AddNormalCoins(9999);
 			ConnectionController.instance.BuyPowerup(Globals.arrPowerUps[0], CoinsController.Currency.NormalCoins);
 			Assert.Equal(9999, CoinsController.instance.normalCoins);
@@ -243,6 +250,12 @@ public class ServerTests
 			World.Frames(2);
 			Assert.Equal(75, CoinsController.instance.premiumCoins);
 			Assert.Equal(75, PlayerPrefs.GetInt("PremiumCoins"));
+
+			// On a device with nothing saved, logging in applies the record.
+			World.Fresh();
+			LogIn();
+			Assert.Equal(75, CoinsController.instance.premiumCoins);
+			Assert.Equal(9999, CoinsController.instance.normalCoins);
 		}
 		finally
 		{
