@@ -107,16 +107,20 @@ public class ConnectionController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The server credits an order once, however often it is sent; the purchase is consumed after.
+	/// The server tells whether the order is new, so a purchase is credited once however often it
+	/// is sent; it is consumed after.
 	/// </summary>
 	public void SavePremiumCoinPurchase(GooglePurchase pPurchase) {
-		WWWForm form = PlayerForm();
+		WWWForm form = new WWWForm();
+		form.AddField("id", FacebookController.instance.myInfo.id);
 		form.AddField("order", pPurchase.orderId);
-		// The product id ends with the coins it gives: premium_coin_25 gives 25.
-		form.AddField("coins", pPurchase.productId.Substring(pPurchase.productId.LastIndexOf('_') + 1));
-		SaveRecord("purchase", form, delegate {
+		StartCoroutine(Post("purchase", form, delegate(object pAnswer) {
+			// The product id ends with the coins it gives: premium_coin_25 gives 25.
+			if((bool)((Dictionary<string, object>)pAnswer)["credited"])
+				CoinsController.instance.AddPremiumCoins(int.Parse(pPurchase.productId.Substring(pPurchase.productId.LastIndexOf('_') + 1)));
+			SaveRecord("save", PlayerForm(), null);
 			GoogleIAB.consumeProduct(pPurchase.productId);
-		});
+		}));
 	}
 
 	public void SaveEquippedCloth() {

@@ -4,7 +4,7 @@
 // ConnectionController's posts:
 //   register  the record of that id, made from the fields sent if there is none yet;
 //   save      the record with the fields sent (owned clothes are added to those it had);
-//   purchase  as save, and the premium coins of an order not seen before are added, once;
+//   purchase  whether the order sent is new to the record (credited), so it is credited once;
 //   levels    the id and scores of each known player among the ids sent.
 using System;
 using System.Collections.Generic;
@@ -67,17 +67,18 @@ public static class GameServer
 		Dictionary<string, string> record;
 		if(records.TryGetValue(form["id"], out record) && action == "register")
 			return record;
+		if(action == "purchase")
+		{
+			bool credited = !record["orders"].Split(',').Contains(form["order"]);
+			if(credited)
+				record["orders"] += "," + form["order"];
+			return new { credited };
+		}
 		records[form["id"]] = record = record ?? new Dictionary<string, string> { { "owned", string.Empty }, { "orders", string.Empty } };
 		string owned = string.Join(",", record["owned"].Split(',', StringSplitOptions.RemoveEmptyEntries).Union(form["owned"].Split(',', StringSplitOptions.RemoveEmptyEntries)));
 		foreach(KeyValuePair<string, string> field in form)
-			if(field.Key != "order" && field.Key != "coins")
-				record[field.Key] = field.Value;
+			record[field.Key] = field.Value;
 		record["owned"] = owned;
-		if(action == "purchase" && !record["orders"].Split(',').Contains(form["order"]))
-		{
-			record["premiumCoins"] = (int.Parse(record["premiumCoins"]) + int.Parse(form["coins"])).ToString();
-			record["orders"] += "," + form["order"];
-		}
 		return record;
 	}
 }
