@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 /// <summary>The start program's jobs: start-up, the back key, layout, the menu character, the small parts.</summary>
@@ -46,6 +47,30 @@ public class HostTests
 		Assert.Contains("scale=(0.6, 0.6, 1.0)", Play.After(output, "show Options/content"));
 	}
 
+	static float Y(string shown)
+	{
+		return float.Parse(Regex.Match(shown, @"holder pos=\(0\.0, (-?[0-9.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
+	}
+
+	[Fact]
+	public void ListsPoolTheirRowsScrollWithMomentumAndOverscrollAndSwipeARow()
+	{
+		string output = Play.Run("wait 1", "send Menu OnClickStore", "wait 1", "send Store OnClickItens", "wait 1.5", "show StoreItem/list/scroller/holder",
+			"down - 600 200", "drag 600 500", "show holder#2", "up", "wait 1", "show scroller/holder#2",
+			"down - 600 200", "drag 600 -1000 12", "up", "wait 3", "show list/scroller/holder#2",
+			"send StoreItem/list/scroller SetSelectedRow rowGearset(Clone)#3", "down - 100 300", "drag 700 300", "show rowGearset(Clone)#3", "up", "wait 1", "show StoreItem/list/scroller/holder#0");
+		string rows = Play.After(output, "show StoreItem/list/scroller/holder");
+		Assert.Equal(7, Regex.Matches(rows, "rowGearset").Count);
+		Assert.Contains("fntName text=\"Shirt\"", rows);
+		string dragged = Play.After(output, "show holder#2");
+		Assert.Equal(300, Y(dragged));
+		Assert.Contains("pos=(0.0, -700.0, -2.0)", dragged);
+		Assert.InRange(Y(Play.After(output, "show scroller/holder#2")), 500, 1000);
+		Assert.InRange(Y(Play.After(output, "show list/scroller/holder#2")), -1, 0);
+		Assert.StartsWith("> show rowGearset(Clone)#3\nrowGearset(Clone) pos=(600.0,", Play.After(output, "show rowGearset(Clone)#3"));
+		Assert.DoesNotMatch(@"rowGearset\(Clone\) pos=\([1-9]", Play.After(output, "show StoreItem/list/scroller/holder#0"));
+	}
+
 	static float Turn(string shown)
 	{
 		return float.Parse(Regex.Match(shown, @"rot=\(0\.0, ([0-9.]+), 0\.0\)").Groups[1].Value, CultureInfo.InvariantCulture);
@@ -70,5 +95,27 @@ public class HostTests
 		Assert.Contains("GameAnalytics <DontDestroy>", output);
 		Assert.Contains("RGBA(1.000, 1.000, 1.000, 1.000)", output);
 		Assert.Matches(@"Lava renderer _LevelTime=0\.[1-9]", Play.After(output, "show Lava"));
+	}
+
+	[Fact]
+	public void WaitPanelSpinsAndItsDotsCycleUntilHidden()
+	{
+		World.Fresh();
+		Scenes.Register();
+		Engine.LoadNow("SceneMainMenu", false);
+		World.Frames(30);
+		MainMenuController menu = GameObject.Find("MainMenuController").GetComponent<MainMenuController>();
+		menu.waitController.ShowWithMessage("Loading Itens");
+		World.Frames(10);
+		Assert.Equal(70, menu.waitController.sprLoading.localEulerAngles.z, 2);
+		Assert.Equal(".", menu.smallLoadingController.fntPoints.text);
+		World.Frames(30);
+		Assert.Equal("..", menu.smallLoadingController.fntPoints.text);
+		World.Frames(40);
+		Assert.Equal(string.Empty, menu.smallLoadingController.fntPoints.text);
+		World.Frames(25);
+		Assert.Equal(".", menu.smallLoadingController.fntPoints.text);
+		menu.waitController.Hide();
+		Assert.False(menu.waitController.gameObject.activeSelf || menu.smallLoadingController.gameObject.activeSelf);
 	}
 }
