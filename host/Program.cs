@@ -64,7 +64,6 @@ class Session
 		catch(Exception e)
 		{
 			writer.WriteLine("! " + e.Message);
-			Console.Error.WriteLine(e);
 		}
 	}
 

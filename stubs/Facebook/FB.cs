@@ -14,7 +14,7 @@ public delegate void FacebookDelegate(FBResult result);
 
 namespace Facebook
 {
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET, DELETE }
 }
 
 public class FBResult
@@ -48,7 +48,7 @@ public static class FB
 		IsLoggedIn = true;
 		UserId = accounts.player.id;
 		Debug.Log("[Facebook] logged in as " + accounts.player.name);
-		callback(new FBResult { Text = JsonSerializer.Serialize(new { user_id = UserId, is_logged_in = true }) });
+		callback(new FBResult());
 	}
 
 	public static void Logout()
@@ -81,7 +81,7 @@ public static class FB
 		Request request = new Request { id = "request_" + ++lastRequest, from = UserId, to = to[0], data = data, message = message };
 		accounts.requests.Add(request);
 		Debug.Log("[Facebook] request to " + request.to + ": " + data + " \"" + message + "\"");
-		callback(new FBResult { Text = JsonSerializer.Serialize(new { request = request.id, to }) });
+		callback(new FBResult());
 	}
 
 	public static void Feed(string linkName = "", string linkDescription = "", FacebookDelegate callback = null)

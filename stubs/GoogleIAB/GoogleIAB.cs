@@ -7,15 +7,10 @@ using UnityEngine;
 
 public class GooglePurchase
 {
-	public string packageName, orderId, productId, developerPayload, purchaseToken, signature, originalJson;
-	public long purchaseTime;
-	public int purchaseState;
+	public string orderId, productId, purchaseToken, originalJson;
 }
 
-public class GoogleSkuInfo
-{
-	public string productId, title, price, description;
-}
+public class GoogleSkuInfo { }
 
 public static class GoogleIABManager
 {
@@ -70,7 +65,7 @@ public static class GoogleIAB
 		}
 		payNext = false;
 		orders++;
-		GooglePurchase p = new GooglePurchase { productId = sku, orderId = "order." + orders, purchaseToken = "token." + orders, purchaseTime = DateTime.UtcNow.Ticks };
+		GooglePurchase p = new GooglePurchase { productId = sku, orderId = "order." + orders, purchaseToken = "token." + orders };
 		p.originalJson = "{\"orderId\":\"" + p.orderId + "\",\"productId\":\"" + sku + "\",\"purchaseToken\":\"" + p.purchaseToken + "\"}";
 		owned.Add(p);
 		GoogleIABManager.PurchaseSucceeded(p);

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; floats = new Dictionary<string, float>(source.floats); }
 
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
 	}
@@ -33,7 +32,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material[] sharedMaterials = new Material[0];
 		Material[] instances;
 
 		/// <summary>Visible while enabled on an active object; nothing is culled.</summary>
@@ -45,11 +43,7 @@ namespace UnityEngine
 			get
 			{
 				if(instances == null)
-				{
-					instances = new Material[System.Math.Max(1, sharedMaterials.Length)];
-					for(int i = 0; i < instances.Length; i++)
-						instances[i] = i < sharedMaterials.Length ? new Material(sharedMaterials[i]) : new Material(Shader.Find("Diffuse"));
-				}
+					instances = new Material[] { new Material(Shader.Find("Diffuse")) };
 				return instances;
 			}
 		}
@@ -74,7 +68,6 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool useGravity = true;
-		public float mass = 1;
 
 		/// <summary>
 		/// Pushes the body away from the explosion, harder the nearer it is, as one physics step of
@@ -87,14 +80,12 @@ namespace UnityEngine
 			if(distance > explosionRadius)
 				return;
 			float falloff = explosionRadius > 0 ? 1 - distance / explosionRadius : 1;
-			velocity = velocity + away.normalized * (explosionForce * falloff / mass * Engine.frameStep);
+			velocity = velocity + away.normalized * (explosionForce * falloff * Engine.frameStep);
 		}
 	}
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class SphereCollider : Collider

@@ -42,7 +42,6 @@ namespace UnityEngine
 		internal static bool assetMode;
 		static bool building;
 		internal static bool quit;
-		internal static int exceptions;
 
 		/// <summary>One frame of real time; Time.deltaTime is this times Time.timeScale.</summary>
 		internal static float frameStep = 0.02f;
@@ -233,7 +232,6 @@ namespace UnityEngine
 		{
 			if(e is TargetInvocationException && e.InnerException != null)
 				e = e.InnerException;
-			exceptions++;
 			Log("[Exception] " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 

@@ -10,8 +10,7 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+		None, Escape, A
 	}
 
 	public sealed class SerializeField : Attribute { }
@@ -84,7 +83,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { Engine.Log("[Warning] " + message); }
-		public static void LogError(object message) { Engine.Log("[Error] " + message); }
 	}
 
 	/// <summary>
