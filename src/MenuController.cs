@@ -13,9 +13,6 @@ public class MenuController : BaseMenu
 
     public void Start()
     {
-        // A player still logged in was already shown by MainMenuController.Start, which may run first.
-        if(FacebookController.instance.myInfo != null)
-            return;
         btnFacebookLogout.SetActive(false);
         btnFacebookLogin.SetActive(true);
         fntFacebookName.gameObject.SetActive(true);

@@ -39,12 +39,16 @@ public class ServerTests
 		string output = Play.Run("wait 2", "send Menu OnClickStore", "wait 2", "send Store OnClickPowerUps", "wait 2",
 			"send rowPowerUp(Clone)#1 OnClickBuyNormalCoin", "wait 1", "send MustLogin OnClickLogin", "wait 1",
 			"send StorePowerUp OnClickClose", "wait 2", "send Store OnClickClose", "wait 2", "show Menu",
+			ToMap, "wait 1", "send LevelSelect OnSelectLevel level_000/button", "wait 1", "send PreLevel OnClickPlay", "wait 8",
+			"send HUD OnPressPause", "wait 1", "send Pause OnPressMenu", "wait 1", "send Confirm OnPressYes", "wait 3", "show Menu#0",
 			"send Menu OnClickFacebookLogout", "show Menu/btnFacebookLogin", "show Menu/btnFacebookLogout", "show Menu/fntFacebookName");
 		Assert.Contains("[Server] register 100001", Play.After(output, "send MustLogin OnClickLogin"));
 		string menu = Play.After(output, "show Menu");
 		Assert.Contains("fntFacebookName text=\"Alex Moreira\"", menu);
 		Assert.Contains("btnFacebookLogin (inactive)", menu);
 		Assert.Contains("  btnFacebookLogout\n", menu);
+		Assert.Contains("fntFacebookName text=\"Alex Moreira\"", Play.After(output, "show Menu#0"));
+		Assert.Contains("btnFacebookLogin (inactive)", Play.After(output, "show Menu#0"));
 		Assert.DoesNotContain("inactive", Play.After(output, "show Menu/btnFacebookLogin"));
 		Assert.Contains("btnFacebookLogout (inactive)", Play.After(output, "show Menu/btnFacebookLogout"));
 		Assert.Contains("text=\"\"", Play.After(output, "show Menu/fntFacebookName"));

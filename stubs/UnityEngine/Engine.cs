@@ -309,7 +309,11 @@ namespace UnityEngine
 				if(body.gameObject.activeInHierarchy && body.velocity != Vector3.zero)
 					body.transform.position = body.transform.position + body.velocity * dt;
 
-			foreach(MonoBehaviour b in Running())
+			// Unity leaves the order of Start open; here the newest behaviour starts first, so a
+			// scene's panels start before the root that was built before them.
+			List<MonoBehaviour> starting = new List<MonoBehaviour>(Running());
+			starting.Reverse();
+			foreach(MonoBehaviour b in starting)
 			{
 				if(!b.started)
 				{
