@@ -63,12 +63,12 @@ public class NotificationController : BaseMenu
         switch(menuItemNotifiaction.notification.type)
         {
             case Notification.Type.LIFE:
-                menuItemNotifiaction.sprIcon.name = "sprHeart";
+                menuItemNotifiaction.sprIcon.spriteName = "sprHeart";
                 menuItemNotifiaction.fntDescription.text = Localization.instance.Get("user_sent_life");
                 menuItemNotifiaction.fntAccept.text = Localization.instance.Get("accept_life");
                 break;
             case Notification.Type.ASK_LIFE:
-                menuItemNotifiaction.sprIcon.name = "sprHeart";
+                menuItemNotifiaction.sprIcon.spriteName = "sprHeart";
                 menuItemNotifiaction.fntDescription.text = Localization.instance.Get("user_asked_life");
                 menuItemNotifiaction.fntAccept.text = Localization.instance.Get("send_life");
                 break;

@@ -160,6 +160,7 @@ public class ServerTests
 		string list = Play.After(output, "show Notification/list");
 		Assert.Contains("fntName text=\"Bruna Lima\"", list);
 		Assert.Contains("fntName text=\"Carlos Souza\"", list);
+		Assert.Contains("sprIcon sprite=sprHeart", list);
 		Assert.Contains("text=\"6\"", Play.After(output, "show LevelSelect/fntLife"));
 		string left = Play.After(output, "show Notification/list/scroller");
 		Assert.DoesNotContain("Bruna Lima", left);
