@@ -219,6 +219,8 @@ class Session
 		StringBuilder line = new StringBuilder(new string(' ', depth * 2)).Append(go.name);
 		if(!go.activeSelf)
 			line.Append(" (inactive)");
+		else if(depth == 0 && !go.activeInHierarchy)
+			line.Append(" (under an inactive parent)");
 		if(t.localPosition != Vector3.zero)
 			line.Append(" pos=").Append(t.localPosition);
 		if(t.localEulerAngles != Vector3.zero)

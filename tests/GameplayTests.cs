@@ -85,8 +85,7 @@ public class GameplayTests
 	[Fact]
 	public void PowerUpPressSpendsAChargeAndShowsItsEffect()
 	{
-		string prefs = Play.NewPrefs();
-		System.IO.File.WriteAllLines(prefs, new[] { "PowerUpShield\ti\t1", "PowerUpSlow\ti\t1", "PowerUpMagnetic\ti\t2" });
+		string prefs = Play.Prefs("PowerUpShield\ti\t1", "PowerUpSlow\ti\t1", "PowerUpMagnetic\ti\t2");
 		string output = Play.RunWith(prefs, toLevel1.Concat(new[] { "wait 7", "show HUD", "send HUD OnReleaseShield", "send HUD OnReleaseMagnetic", "wait 1",
 			"show HUD/btnShieldFillLeft", "show HUD/fntMagnetic1", "show player", "contact magneticCollider coin_020", "wait 0.5", "show coin_020" }).ToArray());
 		string hud = Play.After(output, "show HUD");

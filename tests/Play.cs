@@ -16,6 +16,14 @@ static class Play
 		return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 	}
 
+	/// <summary>A prefs file as a device would hold it: key, kind (i, s), value.</summary>
+	public static string Prefs(params string[] lines)
+	{
+		string path = NewPrefs();
+		File.WriteAllLines(path, lines);
+		return path;
+	}
+
 	public static string Run(params string[] commands)
 	{
 		return RunWith(NewPrefs(), commands);

@@ -1,19 +1,10 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Issue 4: options and languages, lives, level scores, power-up charges and clothes.</summary>
 public class PlayerDataTests
 {
-	/// <summary>A prefs file as a device would hold it: key, kind (i, s), value.</summary>
-	static string Prefs(params string[] lines)
-	{
-		string path = Play.NewPrefs();
-		File.WriteAllLines(path, lines);
-		return path;
-	}
-
 	const string ToMap = "send Menu OnClickPlay";
 	const string PlayLevel1 = "send LevelSelect OnSelectLevel level_000/button";
 
@@ -40,7 +31,7 @@ public class PlayerDataTests
 	[Fact]
 	public void MapShowsTheLocksFromTheScoresAndFiveLives()
 	{
-		string output = Play.RunWith(Prefs("LevelScore0\ti\t40"), "wait 2", ToMap, "wait 2", "show LevelSelect");
+		string output = Play.RunWith(Play.Prefs("LevelScore0\ti\t40"), "wait 2", ToMap, "wait 2", "show LevelSelect");
 		string map = Play.After(output, "show LevelSelect");
 		string open = "color=RGBA(0.529, 0.804, 0.086, 1.000)", locked = "color=RGBA(0.824, 0.153, 0.000, 1.000)";
 		Assert.Equal(2, map.Split(open).Length - 1);
@@ -66,7 +57,7 @@ public class PlayerDataTests
 	[Fact]
 	public void PreLevelPanelIsLockedOrOffersToBuyUntilALifeComesBack()
 	{
-		string prefs = Prefs("Lifes\ti\t0", "LevelScore0\ti\t100", "PowerUpShield\ti\t2");
+		string prefs = Play.Prefs("Lifes\ti\t0", "LevelScore0\ti\t100", "PowerUpShield\ti\t2");
 		string output = Play.RunWith(prefs, "wait 2", ToMap, "wait 1",
 			"send LevelSelect OnSelectLevel level_002/button", "wait 1", "show PreLevel/goIsLocked", "send PreLevel OnClickClose", "wait 1",
 			PlayLevel1, "wait 1", "show PreLevel/goNoLifes", "wait 180", "show PreLevel", "send PreLevel OnClickPlay", "wait 1");
@@ -83,7 +74,7 @@ public class PlayerDataTests
 	[Fact]
 	public void SavedClothesAreWornAndTheInventoryTakesThemOff()
 	{
-		string prefs = Prefs("EquippedHead\ts\t004_head", "EquippedFoot\ts\t");
+		string prefs = Play.Prefs("EquippedHead\ts\t004_head", "EquippedFoot\ts\t");
 		string output = Play.RunWith(prefs, "wait 2", "show Runner", "send Menu OnClickInventory", "wait 2",
 			"send rowInventory(Clone) OnClickEquip", "show Runner");
 		string after = Play.After(output, "show Runner");
@@ -98,7 +89,7 @@ public class PlayerDataTests
 	[Fact]
 	public void ASpentChargeStaysSpentAfterTheMenuAndARestart()
 	{
-		string prefs = Prefs("PowerUpShield\ti\t2");
+		string prefs = Play.Prefs("PowerUpShield\ti\t2");
 		string output = Play.RunWith(prefs, "wait 2", ToMap, "wait 1", PlayLevel1, "wait 1", "send PreLevel OnClickPlay", "wait 8",
 			"send HUD OnReleaseShield", "send HUD OnPressPause", "wait 1", "send Pause OnPressMenu", "wait 1", "send Confirm OnPressYes",
 			"wait 3", ToMap, "wait 1", PlayLevel1, "wait 1", "show PreLevel/fntAmountShield");

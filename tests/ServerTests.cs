@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,14 +7,6 @@ public class ServerTests
 {
 	const string Login = "send Menu OnClickFacebookLogin";
 	const string ToMap = "send Menu OnClickPlay";
-
-	/// <summary>The start program with a prefs file holding one saved int, as a device keeps it.</summary>
-	static string RunSaved(string pKey, int pValue, params string[] commands)
-	{
-		string prefs = Play.NewPrefs();
-		File.WriteAllText(prefs, pKey + "\ti\t" + pValue + "\n");
-		return Play.RunWith(prefs, commands);
-	}
 
 	/// <summary>The part of a printed tree from one name up to the next.</summary>
 	static string Part(string text, string from, string to)
@@ -74,7 +65,7 @@ public class ServerTests
 	[Fact]
 	public void PreLevelRanksThePlayerAmongTheFriendsWithAScore()
 	{
-		string output = RunSaved("LevelScore0", 80, "wait 2", Login, "wait 1", ToMap, "wait 2",
+		string output = Play.RunWith(Play.Prefs("LevelScore0\ti\t80"), "wait 2", Login, "wait 1", ToMap, "wait 2",
 			"send LevelSelect OnSelectLevel level_000/button", "wait 1", "show PreLevel", "send PreLevel OnClickClose", "wait 1",
 			"send LevelSelect OnSelectLevel level_001/button", "wait 1", "show PreLevel/goTop3_3", "show PreLevel/top3Name", "show PreLevel/top2Name");
 		string level1 = Play.After(output, "show PreLevel");
@@ -93,7 +84,7 @@ public class ServerTests
 	[Fact]
 	public void PowerUpStoreSellsAShieldForNormalCoins()
 	{
-		string output = RunSaved("NormalCoins", 1500, "wait 2", Login, "wait 1", "send Menu OnClickStore", "wait 2",
+		string output = Play.RunWith(Play.Prefs("NormalCoins\ti\t1500"), "wait 2", Login, "wait 1", "send Menu OnClickStore", "wait 2",
 			"send Store OnClickPowerUps", "wait 2", "send rowPowerUp(Clone)#1 OnClickBuyNormalCoin", "show ConfirmPurchase/fntPrice",
 			"send ConfirmPurchase OnClickYes", "wait 1", "show StorePowerUp", "show Money/fntNormalCoins");
 		Assert.Contains("text=\"1000\"", Play.After(output, "show ConfirmPurchase/fntPrice"));
@@ -109,7 +100,7 @@ public class ServerTests
 	public void ClothingStoreSellsAnItemThatTheInventoryLoadsBackFromTheServer()
 	{
 		// Switching the language rebuilds the clothes list, so the inventory knows the item from the server.
-		string output = RunSaved("NormalCoins", 1000, "wait 2", Login, "wait 1", "send Menu OnClickStore", "wait 2",
+		string output = Play.RunWith(Play.Prefs("NormalCoins\ti\t1000"), "wait 2", Login, "wait 1", "send Menu OnClickStore", "wait 2",
 			"send Store OnClickItens", "wait 2", "send rowGearset(Clone)#3 OnClickBuyNormalCoin", "send ConfirmPurchase OnClickYes", "wait 1",
 			"show rowGearset(Clone)#3", "send StoreItem OnClickClose", "wait 2", "send Store OnClickClose", "wait 2",
 			"send Menu OnClickConfig", "wait 1", "tick Options/btnSpanish", "send Options OnClickOk", "wait 1",
