@@ -95,18 +95,8 @@ namespace UnityEngine
 		static void Wake(GameObject go)
 		{
 			foreach(Component c in go.components.ToArray())
-			{
-				MonoBehaviour b = c as MonoBehaviour;
-				if(b == null || b.destroyed)
-					continue;
-				if(!b.awoken)
-				{
-					b.awoken = true;
-					Call(b, "Awake");
-				}
-				if(b.isEnabled && go.activeInHierarchy)
-					Call(b, "OnEnable");
-			}
+				if(c is MonoBehaviour && !c.destroyed)
+					Wake1((MonoBehaviour)c);
 		}
 
 		internal static void Register(Component c)
