@@ -17,12 +17,15 @@ static class Program
 		{
 			if(args[i] == "--prefs" && i + 1 < args.Length)
 				prefs = args[++i];
-			else if(args[i] == "--fresh" && File.Exists(prefs))
+			else if(args[i] == "--fresh")
+			{
 				File.Delete(prefs);
+				File.Delete(Path.ChangeExtension(prefs, ".server.json"));
+			}
 		}
 		PlayerPrefs.Reset(prefs);
 		Scenes.Register();
-		GameServer.Start((Resources.Load("Configuration/Configuration", typeof(GameObject)) as GameObject).GetComponent<Configuration>().getString("SERVER_URL"));
+		GameServer.Start((Resources.Load("Configuration/Configuration", typeof(GameObject)) as GameObject).GetComponent<Configuration>().getString("SERVER_URL"), Path.ChangeExtension(prefs, ".server.json"));
 		Session session = new Session(Console.Out);
 		session.Start();
 		string line;

@@ -198,6 +198,7 @@ static class Scenes
 		Checkbox(Add<UICheckbox>(canPlay, "chkShield"), m.preLevelController.gameObject, "OnCheckShield");
 		Checkbox(Add<UICheckbox>(canPlay, "chkSlow"), m.preLevelController.gameObject, "OnCheckSlow");
 		Checkbox(Add<UICheckbox>(canPlay, "chkMagnetic"), m.preLevelController.gameObject, "OnCheckMagnetic");
+		UIButtonMessage connect = Add<UIButtonMessage>(m.preLevelController.goConnectFacebook, "btnConnect");
 
 		m.moneyController = Wire(Add<MenuMoneyController>(root, "Money"));
 		Add<UIAnchorNotFixed>(m.moneyController.gameObject, "anchorLeft").offset = 20;
@@ -213,6 +214,8 @@ static class Scenes
 		m.confirmQuitController = Wire(Add<ConfirmQuitController>(root, "ConfirmQuit"));
 		m.mustLoginController = Wire(Add<MustLoginController>(root, "MustLogin"));
 		m.connectToWinController = Wire(Add<ConnectToWinController>(root, "ConnectToWin"));
+		connect.target = m.connectToWinController.gameObject;
+		connect.functionName = "Show";
 	}
 
 	/// <summary>
@@ -266,6 +269,8 @@ static class Scenes
 		ui.endScreenController = Wire(Add<EndScreenController>(ui.gameObject, "EndScreen"));
 		ui.endScreenController.tweenSkull0.eventReceiver = ui.endScreenController.gameObject;
 		ui.endScreenController.tweenSkull0.callWhenFinished = "PlayHangLoose";
+		ui.endScreenController.goNoLifeHolder.SetActive(false);
+		ui.endScreenController.goHangLoose.SetActive(false);
 		ui.thanksForPlayingController = Wire(Add<ThanksForPlayingController>(ui.gameObject, "ThanksForPlaying"));
 		game.interfaceController = ui;
 		game.playerPrefab = Engine.Asset("player", Player);
@@ -368,6 +373,9 @@ static class Scenes
 
 		Tween platform = new GameObject("Platform").AddComponent<Tween>();
 		platform.enabled = false;
+		platform.repeat = 2;
+		platform.nextTween = new GameObject("Platform2").AddComponent<Tween>();
+		platform.nextTween.enabled = false;
 		TriggerTween start = Trigger<TriggerTween>("TriggerTween", 55);
 		start.tweens = new List<Tween> { platform };
 		start.SoundName = "platform";

@@ -210,10 +210,11 @@ public class ConnectionController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Posts the form to the server's action; the wait panel shows while it is out (in the menu).
+	/// Posts the form to the server's action; the wait panel shows while it is out (in the menu), keeping
+	/// the message of a panel already shown.
 	/// </summary>
 	private IEnumerator Post(string pAction, WWWForm pForm, System.Action<object> pOnAnswer) {
-		if(mainMenuController != null)
+		if(mainMenuController != null && !mainMenuController.waitController.bShowing)
 			mainMenuController.waitController.Show();
 		WWW www = new WWW((Resources.Load("Configuration/Configuration", typeof(GameObject)) as GameObject).GetComponent<Configuration>().getString("SERVER_URL") + pAction, pForm);
 		yield return www;

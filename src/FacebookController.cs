@@ -104,11 +104,12 @@ public class FacebookController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The player (the same object as myInfo) and the friends with a score on the level, best first.
+	/// The player (the same object as myInfo) and the friends, each with a score on the level, best first.
 	/// </summary>
 	public List<PlayerInfo> GetPlayersOnLevel(int pLevel) {
 		List<PlayerInfo> arrPlayers = arrFriendsWithApp.FindAll(f => f.arrScores[pLevel] > -1);
-		arrPlayers.Add(myInfo);
+		if(myInfo.arrScores[pLevel] > -1)
+			arrPlayers.Add(myInfo);
 		arrPlayers.Sort((a, b) => b.arrScores[pLevel].CompareTo(a.arrScores[pLevel]));
 		return arrPlayers;
 	}

@@ -127,6 +127,7 @@ public class GameplayTests
 		Assert.Contains("text=\"4\"", Play.After(output, "show fntLifes"));
 		string end = Play.After(output, "show EndScreen");
 		Assert.Contains("goNoLifeHolder (inactive)", end);
+		Assert.Contains("goHangLoose (inactive)", end);
 		Assert.Contains("\n  goTryAgain\n", end);
 		Assert.Contains("fntCoins2 text=\"2/100\"", end);
 		Assert.Equal(2, Regex.Matches(output, "load level_000\n").Count);
@@ -144,6 +145,7 @@ public class GameplayTests
 		Assert.Contains("fntCoins text=\"100/100\"", end);
 		Assert.Contains("fntLevel text=\"" + Text("level") + " 1 " + Text("completed") + "\"", end);
 		Assert.Contains("\n  goHangLoose\n", end);
+		Assert.Contains("goNoLifeHolder (inactive)", end);
 		Assert.Contains("[GA] inGame:LevelEnd:LevelCompleted 100", output);
 		Assert.Contains("color=RGBA(0.529, 0.804, 0.086, 1.000)", Play.After(output, "show level_001"));
 	}
@@ -153,7 +155,7 @@ public class GameplayTests
 	{
 		string output = Level1(new[] { "wait 7", "contact player TriggerAnimation", "contact player TriggerAnimator", "contact player TriggerGravity",
 			"contact player TriggerGun", "contact player TriggerTween", "wait 0.1", "show Reaper", "show Gate", "show Rock", "show Cannon", "show Volcano", "show Platform",
-			"wait 3", "show /Reaper", "contact player TriggerTweenStop", "show /Platform" }.Concat(Enumerable.Repeat("contact player TriggerSound", 20)).ToArray());
+			"show Platform2", "wait 2.5", "show /Platform2", "wait 0.5", "show /Reaper", "contact player TriggerTween", "contact player TriggerTweenStop", "show /Platform" }.Concat(Enumerable.Repeat("contact player TriggerSound", 20)).ToArray());
 		Assert.Contains("[Audio] play reaperAttack in 0.5 s", output);
 		Assert.Contains("playing=reaper_attack speed=1", Play.After(output, "show Reaper"));
 		Assert.Contains("playing=reaper_attack speed=-1", Play.After(output, "show /Reaper"));
@@ -163,6 +165,9 @@ public class GameplayTests
 		Assert.Matches(@"Rock1 pos=\(\d.*velocity=\(\d", Play.After(output, "show Volcano"));
 		Assert.Contains("[Audio] play skullCannon", output);
 		Assert.DoesNotContain("disabled", Play.After(output, "show Platform"));
+		// The platform makes its two passes, then starts the next one.
+		Assert.Contains("[Tween disabled]", Play.After(output, "show Platform2"));
+		Assert.DoesNotContain("disabled", Play.After(output, "show /Platform2"));
 		Assert.Contains("[Audio] play platform", output);
 		Assert.Contains("[Tween disabled]", Play.After(output, "show /Platform"));
 		Assert.InRange(Regex.Matches(output, @"\[Audio\] play lavaBubble").Count, 1, 19);

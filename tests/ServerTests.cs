@@ -46,6 +46,19 @@ public class ServerTests
 	}
 
 	[Fact]
+	public void ThePreLevelButtonOpensConnectToWinWhoseFadeFollowsAndWhoseLoginLogsIn()
+	{
+		string output = Play.Run("wait 2", ToMap, "wait 1", "send LevelSelect OnSelectLevel level_000/button", "wait 1",
+			"send PreLevel/goConnectFacebook/btnConnect OnClick", "show ConnectToWin/goFade", "wait 0.3", "show /MainMenuController/ConnectToWin",
+			"key Escape", "wait 1", "show ConnectToWin", "send btnConnect OnClick", "wait 0.5", "send ConnectToWin OnClickLogin", "wait 1", "show ConnectToWin#0");
+		Assert.Contains("goFade (inactive)", Play.After(output, "show ConnectToWin/goFade"));
+		Assert.DoesNotContain("inactive", Play.After(output, "show /MainMenuController/ConnectToWin"));
+		Assert.Contains("ConnectToWin (inactive)", Play.After(output, "show ConnectToWin"));
+		Assert.Contains("[Server] register 100001", Play.After(output, "send ConnectToWin OnClickLogin"));
+		Assert.Contains("ConnectToWin (inactive)", Play.After(output, "show ConnectToWin#0"));
+	}
+
+	[Fact]
 	public void MapShowsFriendsOnTheirLevelsTheOwnMarkerAndTheCountOnlyWhenLoggedIn()
 	{
 		string output = Play.Run("wait 2", Login, "wait 1", ToMap, "wait 2", "show LevelSelect", "send LevelSelect OnClickClose", "wait 2",
@@ -67,7 +80,7 @@ public class ServerTests
 	{
 		string output = Play.RunWith(Play.Prefs("LevelScore0\ti\t80"), "wait 2", Login, "wait 1", ToMap, "wait 2",
 			"send LevelSelect OnSelectLevel level_000/button", "wait 1", "show PreLevel", "send PreLevel OnClickClose", "wait 1",
-			"send LevelSelect OnSelectLevel level_001/button", "wait 1", "show PreLevel/goTop3_3", "show PreLevel/top3Name", "show PreLevel/top2Name");
+			"send LevelSelect OnSelectLevel level_001/button", "wait 1", "show PreLevel/goTop3_3", "show PreLevel/goRank2", "show PreLevel/top2Name");
 		string level1 = Play.After(output, "show PreLevel");
 		Assert.Contains("top1Name text=\"Carlos Souza\"", level1);
 		Assert.Contains("top3Name text=\"Alex Moreira\"", level1);
@@ -76,9 +89,10 @@ public class ServerTests
 		Assert.Contains("rank2Name text=\"Alex Moreira\"", level1);
 		Assert.Contains("rank2Rank text=\"#3\"", level1);
 		Assert.Contains("rank3Name text=\"Diana Reis\"", level1);
-		// On level 2 Diana has no score and is left out; the player, with none yet, comes after the two others.
+		// On level 2 Diana and the player have no score and are left out, so the player has no rank rows.
 		Assert.Contains("text=\"Bruna Lima\"", Play.After(output, "show PreLevel/top2Name"));
-		Assert.Contains("text=\"Alex Moreira\"", Play.After(output, "show PreLevel/top3Name"));
+		Assert.Contains("goTop3_3 (inactive)", Play.After(output, "show PreLevel/goTop3_3"));
+		Assert.Contains("goRank2 (inactive)", Play.After(output, "show PreLevel/goRank2"));
 	}
 
 	[Fact]
@@ -104,12 +118,13 @@ public class ServerTests
 			"send Store OnClickItens", "wait 2", "send rowGearset(Clone)#3 OnClickBuyNormalCoin", "send ConfirmPurchase OnClickYes", "wait 1",
 			"show rowGearset(Clone)#3", "send StoreItem OnClickClose", "wait 2", "send Store OnClickClose", "wait 2",
 			"send Menu OnClickConfig", "wait 1", "tick Options/btnSpanish", "send Options OnClickOk", "wait 1",
-			"send Menu OnClickInventory", "wait 2", "show Inventory/list", "show Inventory/Character/000_upper");
+			"send Menu OnClickInventory", "show Wait/fntMessage", "wait 2", "show Inventory/list", "show Inventory/Character/000_upper");
 		string row = Play.After(output, "show rowGearset(Clone)#3");
 		Assert.Contains("sprite=sprGuitarHand", row);
 		Assert.Contains("btnBuyCoin (inactive)", row);
 		Assert.Contains("  goOwned\n", row);
 		Assert.Contains("[Server] save 100001", Play.After(output, "send Menu OnClickInventory"));
+		Assert.Contains("text=\"Loading Itens\"", Play.After(output, "show Wait/fntMessage"));
 		Assert.Contains("sprIcon sprite=sprGuitarHand", Play.After(output, "show Inventory/list"));
 		// The record made at login keeps the default clothes on.
 		Assert.DoesNotContain("inactive", Play.After(output, "show Inventory/Character/000_upper"));
@@ -226,10 +241,11 @@ public class ServerTests
 	{
 		World.Fresh();
 		Scenes.Register();
-		GameServer.Start((Resources.Load("Configuration/Configuration", typeof(GameObject)) as GameObject).GetComponent<Configuration>().getString("SERVER_URL"));
-		GooglePurchase paid = null;
-		System.Action<GooglePurchase> keep = p => paid = p;
+		GameServer.Start((Resources.Load("Configuration/Configuration", typeof(GameObject)) as GameObject).GetComponent<Configuration>().getString("SERVER_URL"), Play.NewPrefs());
+		GooglePurchase paid = null, consumed = null;
+		System.Action<GooglePurchase> keep = p => paid = p, keepConsumed = p => consumed = p;
 		GoogleIABManager.purchaseSucceededEvent += keep;
+		GoogleIABManager.consumePurchaseSucceededEvent += keepConsumed;
 		try
 		{
 			LogIn();
@@ -242,6 +258,7 @@ public class ServerTests
 			InAppController.instance.Buy75PremiumCoins();
 			World.Frames(2);
 			Assert.Equal(75, CoinsController.instance.premiumCoins);
+			Assert.Same(paid, consumed);
 			ConnectionController.instance.SavePremiumCoinPurchase(paid);
 			World.Frames(2);
 			Assert.Equal(75, CoinsController.instance.premiumCoins);
@@ -256,6 +273,7 @@ public class ServerTests
 		finally
 		{
 			GoogleIABManager.purchaseSucceededEvent -= keep;
+			GoogleIABManager.consumePurchaseSucceededEvent -= keepConsumed;
 			GameServer.Stop();
 		}
 	}

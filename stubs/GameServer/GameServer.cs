@@ -1,6 +1,7 @@
 // Stand-in for the game's server: a plain HTTP service on the loopback URL of the SERVER_URL setting.
-// It keeps each player's record in memory, keyed by Facebook id, as the form fields last posted for
-// it; it starts with the test friends' records of StubData/ServerRecords.json. It answers
+// It keeps each player's record, keyed by Facebook id, as the form fields last posted for it, and
+// writes the records to its file after each answer; where that file is not there yet, it starts with
+// the test friends' records of StubData/ServerRecords.json. It answers
 // ConnectionController's posts:
 //   register  the record of that id, made from the fields sent if there is none yet;
 //   save      the record with the fields sent (owned clothes are added to those it had);
@@ -20,10 +21,12 @@ public static class GameServer
 {
 	static HttpListener listener;
 	static Dictionary<string, Dictionary<string, string>> records;
+	static string file;
 
-	public static void Start(string url)
+	public static void Start(string url, string recordsFile)
 	{
-		records = JsonSerializer.Deserialize<List<Dictionary<string, string>>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "StubData", "ServerRecords.json"))).ToDictionary(r => r["id"]);
+		file = recordsFile;
+		records = JsonSerializer.Deserialize<List<Dictionary<string, string>>>(File.ReadAllText(File.Exists(file) ? file : Path.Combine(AppContext.BaseDirectory, "StubData", "ServerRecords.json"))).ToDictionary(r => r["id"]);
 		listener = new HttpListener();
 		listener.Prefixes.Add(url);
 		listener.Start();
@@ -53,7 +56,10 @@ public static class GameServer
 			Debug.Log("[Server] " + action + " " + (form["id"] ?? form["ids"]));
 			byte[] answer;
 			lock(records)
+			{
 				answer = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(Answer(action, form.AllKeys.ToDictionary(k => k, k => form[k]))));
+				File.WriteAllText(file, JsonSerializer.Serialize(records.Values));
+			}
 			context.Response.ContentType = "application/json";
 			context.Response.OutputStream.Write(answer, 0, answer.Length);
 			context.Response.Close();

@@ -1,7 +1,7 @@
 // Stand-in for the NGUI user-interface library: the widgets, tweeners, checkboxes, sliders, panels
-// and localization that the scripts use. Widgets keep their state and draw nothing; a tweener runs
-// on real time and tells its receiver when it ends; a checkbox or slider tells its receiver each
-// new value.
+// and localization that the scripts use, and the button the scenes wire to a panel. Widgets keep
+// their state and draw nothing; a tweener runs on real time and tells its receiver when it ends; a
+// checkbox or slider tells its receiver each new value; a button tells its target when clicked.
 using System.Collections.Generic;
 using AnimationOrTween;
 using UnityEngine;
@@ -122,6 +122,18 @@ public class UIPanel : MonoBehaviour
 }
 
 public class UIButtonScale : MonoBehaviour { }
+
+/// <summary>A button that sends functionName to its target when clicked.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		target.SendMessage(functionName);
+	}
+}
 
 public class UIAnchor : MonoBehaviour { }
 
