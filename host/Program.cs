@@ -13,19 +13,23 @@ static class Program
 	static int Main(string[] args)
 	{
 		string prefs = "PlayerPrefs.txt";
+		bool fresh = false;
 		for(int i = 0; i < args.Length; i++)
 		{
 			if(args[i] == "--prefs" && i + 1 < args.Length)
 				prefs = args[++i];
 			else if(args[i] == "--fresh")
-			{
-				File.Delete(prefs);
-				File.Delete(Path.ChangeExtension(prefs, ".server.json"));
-			}
+				fresh = true;
+		}
+		string records = Path.ChangeExtension(prefs, ".server.json");
+		if(fresh)
+		{
+			File.Delete(prefs);
+			File.Delete(records);
 		}
 		PlayerPrefs.Reset(prefs);
 		Scenes.Register();
-		GameServer.Start((Resources.Load("Configuration/Configuration", typeof(GameObject)) as GameObject).GetComponent<Configuration>().getString("SERVER_URL"), Path.ChangeExtension(prefs, ".server.json"));
+		GameServer.Start((Resources.Load("Configuration/Configuration", typeof(GameObject)) as GameObject).GetComponent<Configuration>().getString("SERVER_URL"), records);
 		Session session = new Session(Console.Out);
 		session.Start();
 		string line;

@@ -198,7 +198,6 @@ static class Scenes
 		Checkbox(Add<UICheckbox>(canPlay, "chkShield"), m.preLevelController.gameObject, "OnCheckShield");
 		Checkbox(Add<UICheckbox>(canPlay, "chkSlow"), m.preLevelController.gameObject, "OnCheckSlow");
 		Checkbox(Add<UICheckbox>(canPlay, "chkMagnetic"), m.preLevelController.gameObject, "OnCheckMagnetic");
-		UIButtonMessage connect = Add<UIButtonMessage>(m.preLevelController.goConnectFacebook, "btnConnect");
 
 		m.moneyController = Wire(Add<MenuMoneyController>(root, "Money"));
 		Add<UIAnchorNotFixed>(m.moneyController.gameObject, "anchorLeft").offset = 20;
@@ -214,6 +213,7 @@ static class Scenes
 		m.confirmQuitController = Wire(Add<ConfirmQuitController>(root, "ConfirmQuit"));
 		m.mustLoginController = Wire(Add<MustLoginController>(root, "MustLogin"));
 		m.connectToWinController = Wire(Add<ConnectToWinController>(root, "ConnectToWin"));
+		UIButtonMessage connect = Add<UIButtonMessage>(m.preLevelController.goConnectFacebook, "btnConnect");
 		connect.target = m.connectToWinController.gameObject;
 		connect.functionName = "Show";
 	}
