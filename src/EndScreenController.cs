@@ -503,9 +503,9 @@ public class EndScreenController : BaseInGame
 				mat.mainTexture = rank3PI.photo;
 				rank3Photo.material = mat;
 			
-				goRank1.transform.localPosition = new Vector3 (0.0f, 0.0f, 0.0f);
+				goRank1.transform.localPosition = new Vector3 (0.0f, -62.0f, 0.0f);
 				goRank2.transform.localPosition = new Vector3 (0.0f, -125.0f, 0.0f);
-				goRank3.transform.localPosition = new Vector3 (0.0f, -62.0f, 0.0f);
+				goRank3.transform.localPosition = new Vector3 (0.0f, 0.0f, 0.0f);
 			}
 		}
 		

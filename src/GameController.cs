@@ -184,8 +184,8 @@ public class GameController : MonoBehaviour
 		{
 			if (!bPaused) 
 			{
-				// fTimeEnd follows Time.time here, while StartTimer and StopTimer use
-				// realtimeSinceStartup. The displayed time mixes the two clocks.
+				// fTimeEnd follows Time.time, as do StartTimer and StopTimer; Time.time stands
+				// still while paused.
 				fTimeEnd = Time.time;
 			}
 			int elapsedTime = Mathf.RoundToInt (fTimeEnd - fTimeStart);
@@ -346,6 +346,7 @@ public class GameController : MonoBehaviour
 		GA.API.Design.NewEvent("inGame:pwup:SlowMotion");
 		powerUpEffects.ActivateSlowEffect();
 		bStartingSlowMotion = true;
+		bStoppingSlowMotion = false;
 	}
 
 	public void StopSlowMotion()
@@ -382,19 +383,19 @@ public class GameController : MonoBehaviour
 
 	public void StartTimer()
 	{
-		fTimeStart = Time.realtimeSinceStartup;
+		fTimeStart = Time.time;
 	}
 
 	public void ResumeTimer()
 	{
 		// Shifts the start forward by the time already elapsed before the stop, so the paused
 		// interval is not counted.
-		fTimeStart = Time.realtimeSinceStartup - (fTimeEnd - fTimeStart);
+		fTimeStart = Time.time - (fTimeEnd - fTimeStart);
 	}
 
 	public void StopTimer()
 	{
-		fTimeEnd = Time.realtimeSinceStartup;
+		fTimeEnd = Time.time;
 	}
 
 

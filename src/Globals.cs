@@ -255,7 +255,7 @@ public class Globals : MonoBehaviour
 			arrDeathNormal = new string[]
 			{
 				"gmDieNoobieDie01_pt",
-				"gmDieNoobieDie02_pr",
+				"gmDieNoobieDie02_pt",
 				
 				"gmSilvioMorreNobie01",
 				"gmSilvioMorreNobie02",

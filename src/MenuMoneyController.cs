@@ -68,6 +68,7 @@ public class MenuMoneyController : MonoBehaviour
         this.gameObject.SetActive(false);
         // The buy panel is closed too, so it never shows when the bar comes back.
         goBuy.SetActive(false);
+        bShowingBuyMore = false;
     }
 
     public void UpdateInfos()

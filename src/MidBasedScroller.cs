@@ -17,7 +17,7 @@ public class MidBasedScroller : TopBasedScroller
 		if(!bHandledSetted)
 		{
 			_panel.clipRange = new Vector4(0, (footerSize - headerSize) / 2, screenWidth, screenHeight - headerSize - footerSize);
-			transform.localPosition = new Vector3(transform.localPosition.x, (screenHeight/2) - headerSize - footerSize - 5, transform.localPosition.z); 
+			transform.localPosition = new Vector3(transform.localPosition.x, (screenHeight/2) - headerSize - 5, transform.localPosition.z); 
 		}
 	}
 	

@@ -59,6 +59,11 @@ public class NotificationController : BaseMenu
             material.mainTexture = menuItemNotifiaction.notification.sender.photo;
             menuItemNotifiaction.sprPhoto.material = material;
         }
+        else
+        {
+            // A pooled row drops the photo of the sender it showed before.
+            menuItemNotifiaction.sprPhoto.material = null;
+        }
 
         switch(menuItemNotifiaction.notification.type)
         {

@@ -446,9 +446,9 @@ public class PreLevelController : BaseMenu
 					mat.mainTexture = rank3PI.photo;
 					rank3Photo.material = mat;
 					
-					goRank1.transform.localPosition = new Vector3(0, 0, 0);
+					goRank1.transform.localPosition = new Vector3(0, -62, 0);
 					goRank2.transform.localPosition = new Vector3(0, -125, 0);
-					goRank3.transform.localPosition = new Vector3(0, -62, 0);
+					goRank3.transform.localPosition = new Vector3(0, 0, 0);
 				}
 			}
 		}

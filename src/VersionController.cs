@@ -35,7 +35,12 @@ public class VersionController : MonoBehaviour {
     private void Awake()
     {
         _instance = this;
-        // Shows the bare version at startup. fntLabel must be assigned, or this throws.
+        // A lazily created instance has no label assigned, so it gets one of its own.
+        if (fntLabel == null)
+        {
+            fntLabel = gameObject.AddComponent<UILabel>();
+        }
+        // Shows the bare version at startup.
         SetVersion(string.Empty);
     }
 

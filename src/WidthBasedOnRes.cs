@@ -6,7 +6,7 @@ public class WidthBasedOnRes : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Full scaled width less offset, floored at 1; e.g. 1280x720 with offset 40 gives 1240.
-		float fScreen = ((float)ExtrasGlobal.maxHeight / (float)Screen.height) * ((float)Screen.width - offset);
+		float fScreen = ((float)ExtrasGlobal.maxHeight / (float)Screen.height) * (float)Screen.width - offset;
 		if(fScreen < 1)
 		{
 			fScreen = 1; //minmum with	

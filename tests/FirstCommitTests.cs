@@ -26,4 +26,12 @@ public class FirstCommitTests
 		Assert.Equal("powerup_magnetic_1", Globals.GetPowerUpByIntID(2).id);
 		Assert.Null(Globals.GetPowerUpByIntID(10));
 	}
+
+	[Fact]
+	public void AVersionControllerMadeOnDemandShowsTheVersion()
+	{
+		World.Fresh();
+		VersionController.instance.SetVersion(" beta");
+		Assert.Equal("v0.99.04 beta", VersionController.instance.fntLabel.text);
+	}
 }

@@ -20,6 +20,8 @@ public class PlayerDataTests
 			"send Menu OnClickConfig", "wait 1", "show Options", "tick Options/btnEnglish", "send Options OnClickOk", "wait 1",
 			ToMap, "wait 1", PlayLevel1, "wait 1", "show PreLevel/fntLevelCanPlay");
 		Assert.Contains("fntName text=\"Camiseta\"", Play.After(output, "show Inventory/list"));
+		// The list starts just under the header (720 / 2 - 100 - 5), where its clip area begins.
+		Assert.Contains("scroller pos=(0.0, 255.0, 0.0)", Play.After(output, "show Inventory/list"));
 		Assert.Contains("[Audio] Music volume 0.3", Play.After(output, "send Options OnClickCancel"));
 		string options = Play.After(output, "show Options");
 		Assert.Contains("sliderMusic value=0.30", options);

@@ -93,6 +93,18 @@ public class ServerTests
 		Assert.Contains("text=\"Bruna Lima\"", Play.After(output, "show PreLevel/top2Name"));
 		Assert.Contains("goTop3_3 (inactive)", Play.After(output, "show PreLevel/goTop3_3"));
 		Assert.Contains("goRank2 (inactive)", Play.After(output, "show PreLevel/goRank2"));
+
+		// Last of four, on the pre-level and the end screen: #2 stands on top, then #3, then the player.
+		output = Play.RunWith(Play.Prefs("LevelScore0\ti\t40"), "wait 2", Login, "wait 1", ToMap, "wait 2",
+			"send LevelSelect OnSelectLevel level_000/button", "wait 1", "show PreLevel", "send PreLevel OnClickPlay", "wait 7",
+			"contact player LevelEnd", "wait 3", "show EndScreen");
+		foreach(string panel in new[] { Play.After(output, "show PreLevel"), Play.After(output, "show EndScreen") })
+		{
+			Assert.Contains("rank3Rank text=\"#2\"", panel);
+			Assert.Contains("  goRank3\n", panel);
+			Assert.Contains("goRank1 pos=(0.0, -62.0, 0.0)", panel);
+			Assert.Contains("goRank2 pos=(0.0, -125.0, 0.0)", panel);
+		}
 	}
 
 	[Fact]
@@ -223,6 +235,23 @@ public class ServerTests
 		facebook.arrFriendsWithApp[1].lastTimeAsked = System.DateTime.Now.AddMinutes(-15);
 		facebook.CreateAskList();
 		Assert.Equal(new[] { "b", "c" }, facebook.arrFriendsToAsk.ConvertAll(f => f.id));
+	}
+
+	[Fact]
+	public void ARowReboundToASenderWithNoPhotoDropsThePhotoItShowed()
+	{
+		World.Fresh();
+		Scenes.Register();
+		Engine.LoadNow("SceneMainMenu", false);
+		World.Frames(5);
+		NotificationController notifications = GameObject.Find("MainMenuController").GetComponent<MainMenuController>().notificationController;
+		NotificationController.arrNotifications = new List<Notification> {
+			new Notification { sender = new PlayerInfo { name = "A", photo = new Texture2D(50, 50) }, type = Notification.Type.LIFE },
+			new Notification { sender = new PlayerInfo { name = "B" }, type = Notification.Type.LIFE } };
+		GameObject row = (GameObject)Object.Instantiate(notifications.midBasedScroller.rowPrefab);
+		notifications.UpdateRowCallback(row, 0);
+		notifications.UpdateRowCallback(row, 1);
+		Assert.Null(row.GetComponent<MenuItemNotification>().sprPhoto.material);
 	}
 
 	/// <summary>The menu in this process, with a player logged in and registered.</summary>
